@@ -10,6 +10,7 @@ namespace NationalInstruments.SignalExpress.UI
     using Infragistics.Win.UltraWinToolbars;
     using Infragistics.Win.UltraWinToolTip;
     using NationalInstruments.SignalExpress.Shared;
+    using mxTypes = NationalInstruments.SignalExpress.SEWrapper.mxTypes;
     using System;
     using System.Collections;
     using System.Collections.Generic;
@@ -632,7 +633,7 @@ namespace NationalInstruments.SignalExpress.UI
 
                 // Flags in ViewType are combined bitwise; auto-hide and default-floating are
                 // applied on top of the placement chosen by GetPaneForView.
-                if ((view.ViewType & ViewInfo.mxViewType.mxViewAutoHide) == ViewInfo.mxViewType.mxViewAutoHide)
+                if ((view.ViewType & ViewInfo.mxViewType.mxViewUnpinned) == ViewInfo.mxViewType.mxViewUnpinned)
                 {
                     pane.Unpin();
                 }

@@ -279,13 +279,13 @@ namespace NationalInstruments.SignalExpress.UI
                     owningPanes[newIndex].Parent.Size = new Size(nSize, nSize);
                 }
                 // if this view is separate, then unpin it from the top level
-                if ((view.ViewType & View.ViewStyle.Separate) ==
-                    View.ViewStyle.Separate)
+                if ((view.ViewType & ViewInfo.mxViewType.mxViewUnpinned) ==
+                    ViewInfo.mxViewType.mxViewUnpinned)
                     pane.Unpin();
             }
             // Appearance, resize, caption and close/pin settings apply on both the new-pane path
             // and the replace path.
-            Appearance appearance = new Appearance();
+            Infragistics.Win.Appearance appearance = new Infragistics.Win.Appearance();
             appearance.Image = view.ImageIndex;
             pane.Settings.Appearance = appearance;
 
