@@ -63,7 +63,7 @@ namespace NationalInstruments.SignalExpress.UI
 			set
 			{
 				m_Visible = value;
-				UpdateVisible();
+				m_Toolbar.Visible = value && (!m_AutoVisible || m_Toolbar.Tools.Count > 0);
 			}
 		}
 
@@ -76,7 +76,7 @@ namespace NationalInstruments.SignalExpress.UI
 			set
 			{
 				m_AutoVisible = value;
-				UpdateVisible();
+				AfterEndChanges();
 			}
 		}
 
@@ -189,7 +189,10 @@ namespace NationalInstruments.SignalExpress.UI
 
 		public virtual void AfterEndChanges()
 		{
-			UpdateVisible();
+			if (m_AutoVisible)
+			{
+				Visible = m_Visible;
+			}
 		}
 
 		public void Dispose()
@@ -226,18 +229,6 @@ namespace NationalInstruments.SignalExpress.UI
 				}
 			}
 			return null;
-		}
-
-		private void UpdateVisible()
-		{
-			if (m_Toolbar != null)
-			{
-				bool visible = m_Visible && (!m_AutoVisible || m_Toolbar.Tools.Count > 0);
-				if (m_Toolbar.Visible != visible)
-				{
-					m_Toolbar.Visible = visible;
-				}
-			}
 		}
 
 		/// <summary>

@@ -400,8 +400,8 @@ namespace NationalInstruments.SignalExpress.UI
         /// <remarks>Hidden windows are not part of the tab order!</remarks>
         internal void AutoHidePane()
         {
-            // only if we are floating
-            if (Pane.DockedState == DockedState.Floating)
+            // only if we are docked
+            if (Pane.DockedState == DockedState.Docked)
             {
                 m_WasMDIChild = false;
                 Pane.IsMdiChild = false;
@@ -415,8 +415,8 @@ namespace NationalInstruments.SignalExpress.UI
         /// <remarks>This is used to take an AutoHidden pane and make it permanent</remarks>
         internal void PinPane()
         {
-            // This doesn't work for docked panes, which do not respond to the Pin() method
-            if (Pane.DockedState == DockedState.Floating)
+            // Only an unpinned pane has anything to pin back
+            if (!Pane.Pinned)
             {
                 m_WasMDIChild = false;
                 Pane.IsMdiChild = false;

@@ -47,7 +47,7 @@ namespace Infragistics.Win.UltraWinDock
 			m_Caption.Controls.Add(m_PinButton);
 			m_Caption.Controls.Add(m_CloseButton);
 			Controls.Add(m_Caption);
-			Enter += delegate { m_Manager.SetActivePane(m_Pane); };
+			Enter += delegate { m_Manager.OnPaneEntered(m_Pane); };
 		}
 
 		internal DockableControlPane Pane
@@ -83,6 +83,7 @@ namespace Infragistics.Win.UltraWinDock
 				control.BringToFront();
 			}
 			m_Caption.Visible = m_Manager.ShowsCaption(m_Pane);
+			m_Caption.BackColor = m_Pane.IsActive ? SystemColors.ActiveCaption : SystemColors.InactiveCaption;
 			m_Title.Text = m_Pane.Text;
 			m_Image.Image = Infragistics.Win.Appearance.Resolve(m_Pane.Settings.Appearance.Image, m_Manager.ImageList);
 			m_Image.Visible = m_Image.Image != null;
@@ -102,6 +103,7 @@ namespace Infragistics.Win.UltraWinDock
 		private DockAreaPane m_Area;
 		private FlowLayoutPanel m_Tabs = new FlowLayoutPanel();
 		private List<PaneControl> m_Shown = new List<PaneControl>();
+		private bool m_TabsShown;
 
 		internal AreaControl(UltraDockManager manager, DockAreaPane area)
 		{
@@ -175,8 +177,9 @@ namespace Infragistics.Win.UltraWinDock
 			}
 			m_Shown = wanted;
 			m_Tabs.Controls.Clear();
-			m_Tabs.Visible = tabbed && shown.Count > 1;
-			if (m_Tabs.Visible)
+			m_TabsShown = tabbed && shown.Count > 1;
+			m_Tabs.Visible = m_TabsShown;
+			if (m_TabsShown)
 			{
 				foreach (DockableControlPane pane in shown)
 				{
@@ -207,7 +210,7 @@ namespace Infragistics.Win.UltraWinDock
 		protected override void OnLayout(LayoutEventArgs levent)
 		{
 			Rectangle rect = DisplayRectangle;
-			if (m_Tabs.Visible)
+			if (m_TabsShown)
 			{
 				bool top = m_Manager.DefaultGroupSettings.TabLocation == Infragistics.Win.UltraWinDock.Location.Top;
 				m_Tabs.Bounds = new Rectangle(rect.Left, top ? rect.Top : rect.Bottom - m_Tabs.Height, rect.Width, m_Tabs.Height);

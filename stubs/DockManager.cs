@@ -257,6 +257,10 @@ namespace Infragistics.Win.UltraWinDock
 				}
 				m_Host = value;
 				m_Host.ControlAdded += new ControlEventHandler(Host_ControlAdded);
+				if (m_Host is Form)
+				{
+					((Form)m_Host).MdiChildActivate += new EventHandler(Host_MdiChildActivate);
+				}
 				PerformPaneLayout();
 			}
 		}
@@ -611,7 +615,6 @@ namespace Infragistics.Win.UltraWinDock
 			{
 				pane.m_MdiForm = new MdiChildForm(pane);
 				pane.m_MdiForm.MdiParent = hostForm;
-				pane.m_MdiForm.Activated += delegate { SetActivePane(pane); };
 			}
 			MdiChildForm form = pane.m_MdiForm;
 			form.Text = pane.Text;
@@ -710,6 +713,18 @@ namespace Infragistics.Win.UltraWinDock
 			}
 		}
 
+		/// <summary>
+		/// The document that becomes the active MDI child makes its pane the active one.
+		/// </summary>
+		private void Host_MdiChildActivate(object sender, EventArgs e)
+		{
+			MdiChildForm document = ((Form)m_Host).ActiveMdiChild as MdiChildForm;
+			if (document != null && document.Pane.m_Manager == this)
+			{
+				SetActivePane(document.Pane);
+			}
+		}
+
 		private void RaiseDisplayedChanges()
 		{
 			foreach (DockableControlPane pane in m_ControlPanes)
@@ -785,6 +800,21 @@ namespace Infragistics.Win.UltraWinDock
 			{
 				PaneActivate(this, new ControlPaneEventArgs(pane));
 			}
+			foreach (DockableControlPane changed in new DockableControlPane[] { old, pane })
+			{
+				if (changed != null && m_PaneControls.ContainsKey(changed))
+				{
+					m_PaneControls[changed].UpdateContent();
+				}
+			}
+		}
+
+		/// <summary>
+		/// What focus entering a pane does: it becomes active, and a slid-out pane slides back in.
+		/// </summary>
+		internal void OnPaneEntered(DockableControlPane pane)
+		{
+			SetActivePane(pane);
 			if (m_SlidPane != null && m_SlidPane != pane)
 			{
 				m_SlidPane = null;

@@ -557,6 +557,10 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 				{
 					tab.Form.Activate();
 				}
+				if (tab.Form is MdiChildForm)
+				{
+					((MdiChildForm)tab.Form).Pane.Activate();
+				}
 			}
 			finally
 			{
@@ -638,9 +642,14 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 			}
 		}
 
+		/// <summary>
+		/// A document pane's own AllowClose can take the close button off its tab.
+		/// </summary>
 		internal bool ShowsCloseButton(MdiTab tab)
 		{
-			return m_TabSettings.AllowClose != DefaultableBoolean.False;
+			MdiChildForm document = tab.Form as MdiChildForm;
+			return m_TabSettings.AllowClose != DefaultableBoolean.False
+				&& (document == null || document.Pane.Settings.AllowClose != DefaultableBoolean.False);
 		}
 
 		internal Image TabImage(MdiTab tab)
