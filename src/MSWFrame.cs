@@ -1633,7 +1633,7 @@ namespace NationalInstruments.SignalExpress.UI
 
             foreach (ViewInfo view in m_Views)
             {
-                if (view.Displayed && view.WrappingView.SizeToContent(out rect) != 0 && view.WrappingView.Pane.DockAreaPane.IsFillPane)
+                if (view.Displayed && view.WrappingView.SizeToContent(out rect) != 0 && view.WrappingView.Pane != null && view.WrappingView.Pane.DockAreaPane.IsFillPane)
                 {
                     width += rect.Width;
                     height += rect.Height;

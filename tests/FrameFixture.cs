@@ -2,30 +2,42 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
+using Infragistics.Win.UltraWinDock;
+using Infragistics.Win.UltraWinToolbars;
 using NationalInstruments.SignalExpress.Shared;
 using NationalInstruments.SignalExpress.UI;
 using Xunit;
+using Frame = NationalInstruments.SignalExpress.UI.MSWFrame;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace MSWFrame.Tests
 {
 	/// <summary>
-	/// Starts the frame as Program.Main does (version, sink handler, DebugInit) and shows it.
+	/// Starts the frame as Program.Main does (version, sink handler, DebugInit), shows it, and
+	/// finds what a user would click.
 	/// </summary>
 	public sealed class FrameFixture : IDisposable
 	{
-		public readonly NationalInstruments.SignalExpress.UI.MSWFrame Frame;
+		public readonly Frame Frame;
 		public readonly List<Exception> Failures = new List<Exception>();
+		public readonly List<int> Commands = new List<int>();
 		private MessageSink.DebugFailHandler m_Handler;
 
 		public FrameFixture()
+			: this(false)
+		{
+		}
+
+		public FrameFixture(bool actAsDlg)
 		{
 			mswUIHelpers.Initialize(9);
 			m_Handler = delegate(object sender, ExceptionEventArgs args) { Failures.Add(args.Exception); };
 			MessageSink.Sink.mxwDebugFail += m_Handler;
-			Frame = new NationalInstruments.SignalExpress.UI.MSWFrame();
+			Frame = new Frame();
+			Frame.ActAsDlg = actAsDlg;
 			Frame.DebugInit();
+			Frame.ItemClicked += delegate(object sender, ItemClickedArgs args) { Commands.Add(args.Command); };
 			Frame.Show();
 			Pump();
 		}
@@ -40,7 +52,22 @@ namespace MSWFrame.Tests
 
 		public T Field<T>(string name)
 		{
-			return (T)typeof(NationalInstruments.SignalExpress.UI.MSWFrame).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Frame);
+			return Field<T>(Frame, name);
+		}
+
+		public static T Field<T>(object target, string name)
+		{
+			return (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+		}
+
+		public static object Call(object target, string name, params object[] args)
+		{
+			return target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
+		}
+
+		public UltraDockManager DockMgr
+		{
+			get { return Field<UltraDockManager>("m_DockMgr"); }
 		}
 
 		public ViewInfo View(string name)
@@ -55,12 +82,105 @@ namespace MSWFrame.Tests
 			return null;
 		}
 
+		public DockableControlPane Pane(string name)
+		{
+			return View(name).WrappingView.Pane;
+		}
+
+		/// <summary>
+		/// The tool item with this text on any strip, menu or open popup of any open window.
+		/// </summary>
+		public static ToolStripItem Item(string text)
+		{
+			foreach (Form form in OpenForms())
+			{
+				UltraToolbarsManager manager = form is Frame ? ((Frame)form).ToolbarMgr : null;
+				ContextMenuStrip popup = manager != null ? Field<ContextMenuStrip>(manager, "m_Popup") : null;
+				ToolStripItem inPopup = popup != null ? Find(popup.Items, text) : null;
+				if (inPopup != null)
+				{
+					return inPopup;
+				}
+				foreach (Control control in All(form))
+				{
+					ToolStripItem item = control is ToolStrip ? Find(((ToolStrip)control).Items, text) : null;
+					if (item != null)
+					{
+						return item;
+					}
+				}
+			}
+			return null;
+		}
+
+		private static ToolStripItem Find(ToolStripItemCollection items, string text)
+		{
+			foreach (ToolStripItem item in items)
+			{
+				if (item.Text == text)
+				{
+					return item;
+				}
+				ToolStripDropDownItem dropDown = item as ToolStripDropDownItem;
+				ToolStripItem found = dropDown != null ? Find(dropDown.DropDownItems, text) : null;
+				if (found != null)
+				{
+					return found;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Clicks the document tab of the view.
+		/// </summary>
+		public void SelectTab(string name)
+		{
+			Find<Button>(Frame, delegate(Button b) { return b.Name == name && b.Parent.GetType().Name == "MdiTabStrip"; }).PerformClick();
+			Pump();
+		}
+
+		public static void Click(string text)
+		{
+			ToolStripItem item = Item(text);
+			Assert.True(item != null, "no tool " + text);
+			item.PerformClick();
+			Pump();
+		}
+
+		public static T Find<T>(Control root, Predicate<T> match) where T : Control
+		{
+			foreach (Control control in All(root))
+			{
+				if (control is T && match((T)control))
+				{
+					return (T)control;
+				}
+			}
+			return null;
+		}
+
+		public static IEnumerable<Control> All(Control root)
+		{
+			yield return root;
+			foreach (Control child in root.Controls)
+			{
+				foreach (Control control in All(child))
+				{
+					yield return control;
+				}
+			}
+		}
+
 		public void Dispose()
 		{
 			MessageSink.Sink.mxwDebugFail -= m_Handler;
-			foreach (Form form in new List<Form>(OpenForms()))
+			foreach (Form form in OpenForms())
 			{
-				form.Dispose();
+				if (form.Owner == null && !form.IsMdiChild)
+				{
+					form.Dispose();
+				}
 			}
 			Pump();
 		}
