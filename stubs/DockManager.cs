@@ -452,7 +452,7 @@ namespace Infragistics.Win.UltraWinDock
 			}
 			if (pane.IsMdiChild)
 			{
-				return pane.m_MdiForm != null && pane.m_MdiForm.Visible;
+				return pane.m_MdiForm != null && pane.m_MdiForm.m_Showing;
 			}
 			if (!pane.Pinned)
 			{
@@ -624,17 +624,7 @@ namespace Infragistics.Win.UltraWinDock
 				pane.Control.Dock = DockStyle.Fill;
 				form.Controls.Add(pane.Control);
 			}
-			if (pane.Closed)
-			{
-				if (form.Visible)
-				{
-					form.Hide();
-				}
-			}
-			else if (!form.Visible)
-			{
-				form.Show();
-			}
+			form.SetShowing(!pane.Closed);
 		}
 
 		private void CloseMdiForm(DockableControlPane pane)
@@ -645,7 +635,7 @@ namespace Infragistics.Win.UltraWinDock
 			{
 				form.Controls.Remove(pane.Control);
 			}
-			form.Hide();
+			form.SetShowing(false);
 			form.MdiParent = null;
 			form.Dispose();
 		}
@@ -764,11 +754,10 @@ namespace Infragistics.Win.UltraWinDock
 				SetActivePane(pane);
 				if (pane.m_MdiForm != null)
 				{
-					pane.m_MdiForm.Activate();
+					pane.m_MdiForm.RequestActivate();
 				}
-				return;
 			}
-			if (!pane.Pinned)
+			else if (!pane.Pinned)
 			{
 				m_SlidPane = pane;
 			}

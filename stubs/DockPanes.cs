@@ -926,5 +926,55 @@ namespace Infragistics.Win.UltraWinDock
 		{
 			get { return m_Pane; }
 		}
+
+		/// <summary>
+		/// Whether the dock manager shows this document (the window's own Visible also depends on
+		/// its MDI parent being shown).
+		/// </summary>
+		internal bool m_Showing;
+
+		/// <summary>
+		/// Raised after the dock manager shows or hides the document.
+		/// </summary>
+		internal event EventHandler ShowingChanged;
+
+		internal void SetShowing(bool showing)
+		{
+			if (m_Showing == showing)
+			{
+				return;
+			}
+			m_Showing = showing;
+			if (showing)
+			{
+				Show();
+			}
+			else
+			{
+				Hide();
+			}
+			if (ShowingChanged != null)
+			{
+				ShowingChanged(this, EventArgs.Empty);
+			}
+		}
+
+		/// <summary>
+		/// Raised when the pane is activated, so that whoever shows the documents brings this one
+		/// up.
+		/// </summary>
+		internal event EventHandler ActivateRequested;
+
+		internal void RequestActivate()
+		{
+			if (ActivateRequested != null)
+			{
+				ActivateRequested(this, EventArgs.Empty);
+			}
+			else
+			{
+				Activate();
+			}
+		}
 	}
 }

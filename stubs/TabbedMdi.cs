@@ -300,6 +300,7 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 		private int m_UpdateCount;
 		private bool m_Selecting;
 		private bool m_ParentShown;
+		private List<Form> m_Hooked = new List<Form>();
 
 		public event CancelableMdiTabEventHandler TabSelecting;
 		public event MdiTabEventHandler TabSelected;
@@ -402,14 +403,17 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 			m_MdiClient = client;
 			client.ControlAdded += delegate(object sender, ControlEventArgs e)
 			{
+				MdiChildForm document = e.Control as MdiChildForm;
 				Form form = e.Control as Form;
-				if (form != null)
+				if (document != null)
+				{
+					document.ShowingChanged += new EventHandler(Document_ShowingChanged);
+					Document_ShowingChanged(document, EventArgs.Empty);
+				}
+				else if (form != null)
 				{
 					form.VisibleChanged += new EventHandler(Child_VisibleChanged);
-					if (form.Visible)
-					{
-						AddTab(form);
-					}
+					Child_VisibleChanged(form, EventArgs.Empty);
 				}
 			};
 			client.ControlRemoved += delegate(object sender, ControlEventArgs e)
@@ -418,6 +422,10 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 				if (form != null)
 				{
 					form.VisibleChanged -= new EventHandler(Child_VisibleChanged);
+					if (form is MdiChildForm)
+					{
+						((MdiChildForm)form).ShowingChanged -= new EventHandler(Document_ShowingChanged);
+					}
 					RemoveTab(form);
 				}
 			};
@@ -436,6 +444,22 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 			else
 			{
 				RemoveTab(form);
+			}
+		}
+
+		/// <summary>
+		/// A document of the dock manager has a tab while the dock manager shows it.
+		/// </summary>
+		private void Document_ShowingChanged(object sender, EventArgs e)
+		{
+			MdiChildForm document = (MdiChildForm)sender;
+			if (document.m_Showing)
+			{
+				AddTab(document);
+			}
+			else
+			{
+				RemoveTab(document);
 			}
 		}
 
@@ -471,6 +495,17 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 			}
 			MdiTabGroup group = m_Groups[0];
 			MdiTab tab = new MdiTab(this, form);
+			if (form is MdiChildForm && !m_Hooked.Contains(form))
+			{
+				m_Hooked.Add(form);
+				((MdiChildForm)form).ActivateRequested += delegate
+				{
+					if (m_ParentShown)
+					{
+						SelectTab(FindTab(form));
+					}
+				};
+			}
 			tab.m_Group = group;
 			group.m_Tabs.Add(tab);
 			if (InitializeTab != null)

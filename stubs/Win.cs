@@ -138,11 +138,41 @@ namespace Infragistics.Win.UltraWinTabs
 
 namespace Infragistics.Win.IGControls
 {
+	/// <summary>
+	/// A context menu that shows its items in a drop-down strip without holding up the caller;
+	/// choosing an item clicks it.
+	/// </summary>
 	public class IGContextMenu : ContextMenu
 	{
+		private ContextMenuStrip m_Strip;
+
 		public IGContextMenu(MenuItem[] items)
 			: base(items)
 		{
+		}
+
+		public new void Show(Control control, Point position)
+		{
+			if (m_Strip != null)
+			{
+				m_Strip.Dispose();
+			}
+			m_Strip = new ContextMenuStrip();
+			foreach (MenuItem item in MenuItems)
+			{
+				if (item.Text == "-")
+				{
+					m_Strip.Items.Add(new ToolStripSeparator());
+					continue;
+				}
+				MenuItem clicked = item;
+				ToolStripMenuItem stripItem = new ToolStripMenuItem(item.Text);
+				stripItem.Enabled = item.Enabled;
+				stripItem.Checked = item.Checked;
+				stripItem.Click += delegate { clicked.PerformClick(); };
+				m_Strip.Items.Add(stripItem);
+			}
+			m_Strip.Show(control, position);
 		}
 	}
 

@@ -40,6 +40,95 @@ namespace MSWFrame.Tests
 			Frame.ItemClicked += delegate(object sender, ItemClickedArgs args) { Commands.Add(args.Command); };
 			Frame.Show();
 			Pump();
+			Cursor.Position = Frame.PointToScreen(new System.Drawing.Point(Frame.ClientSize.Width / 2, Frame.ClientSize.Height / 2));
+		}
+
+		/// <summary>
+		/// Lets the frame's timer and idle work run for a while.
+		/// </summary>
+		public static void Wait(int milliseconds)
+		{
+			DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+			while (DateTime.Now < end)
+			{
+				Application.DoEvents();
+				Application.RaiseIdle(EventArgs.Empty);
+				System.Threading.Thread.Sleep(20);
+			}
+		}
+
+		/// <summary>
+		/// The items of the pane menu, shown through the caption's menu button of the view's pane.
+		/// </summary>
+		public ToolStripItemCollection PaneMenu(string name)
+		{
+			DockableControlPane pane = Pane(name);
+			pane.Manager.OnPaneButton(pane, PaneButton.Menu);
+			Pump();
+			return Field<ContextMenuStrip>(Field<ContextMenu>("m_PanePopupMenu"), "m_Strip").Items;
+		}
+
+		public Infragistics.Win.UltraWinTabbedMdi.UltraTabbedMdiManager MdiMgr
+		{
+			get { return Field<Infragistics.Win.UltraWinTabbedMdi.UltraTabbedMdiManager>("m_MDIMgr"); }
+		}
+
+		/// <summary>
+		/// The views of the document tabs, left to right.
+		/// </summary>
+		public string[] Tabs()
+		{
+			List<string> names = new List<string>();
+			foreach (Infragistics.Win.UltraWinTabbedMdi.MdiTab tab in MdiMgr.TabGroups[0].Tabs)
+			{
+				names.Add(tab.Form.Text);
+			}
+			return names.ToArray();
+		}
+
+		public Infragistics.Win.UltraWinTabbedMdi.MdiTab Tab(string name)
+		{
+			foreach (Infragistics.Win.UltraWinTabbedMdi.MdiTab tab in MdiMgr.TabGroups[0].Tabs)
+			{
+				if (tab.Form.Text == name)
+				{
+					return tab;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Closes the next message box or dialog that opens, after reading its text.
+		/// </summary>
+		public static List<string> CloseNextDialog(Action<Form> act)
+		{
+			List<string> seen = new List<string>();
+			Timer timer = new Timer();
+			timer.Interval = 200;
+			timer.Tick += delegate
+			{
+				foreach (Form form in OpenForms())
+				{
+					if (form.Modal)
+					{
+						timer.Stop();
+						foreach (Control control in All(form))
+						{
+							seen.Add(control.Text);
+						}
+						FieldInfo message = form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+						if (message != null)
+						{
+							seen.Add((string)message.GetValue(form));
+						}
+						act(form);
+						return;
+					}
+				}
+			};
+			timer.Start();
+			return seen;
 		}
 
 		public static void Pump()
