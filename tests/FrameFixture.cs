@@ -23,6 +23,7 @@ namespace MSWFrame.Tests
 		public readonly List<Exception> Failures = new List<Exception>();
 		public readonly List<int> Commands = new List<int>();
 		private MessageSink.DebugFailHandler m_Handler;
+		private System.Threading.ThreadExceptionEventHandler m_ThreadHandler;
 
 		public FrameFixture()
 			: this(false)
@@ -34,6 +35,8 @@ namespace MSWFrame.Tests
 			mswUIHelpers.Initialize(9);
 			m_Handler = delegate(object sender, ExceptionEventArgs args) { Failures.Add(args.Exception); };
 			MessageSink.Sink.mxwDebugFail += m_Handler;
+			m_ThreadHandler = delegate(object sender, System.Threading.ThreadExceptionEventArgs args) { Failures.Add(args.Exception); };
+			Application.ThreadException += m_ThreadHandler;
 			Frame = new Frame();
 			Frame.ActAsDlg = actAsDlg;
 			Frame.DebugInit();
@@ -264,6 +267,7 @@ namespace MSWFrame.Tests
 		public void Dispose()
 		{
 			MessageSink.Sink.mxwDebugFail -= m_Handler;
+			Application.ThreadException -= m_ThreadHandler;
 			foreach (Form form in OpenForms())
 			{
 				if (form.Owner == null && !form.IsMdiChild)
