@@ -865,6 +865,10 @@ namespace Infragistics.Win.UltraWinDock
 		/// </summary>
 		internal void OnCaptionDoubleClick(DockableControlPane pane)
 		{
+			if (pane.DockedState == DockedState.Docked && !Defaultable.Resolve(true, pane.Settings.AllowFloating, m_DefaultPaneSettings.AllowFloating))
+			{
+				return;
+			}
 			CancelablePaneEventArgs args = new CancelablePaneEventArgs(pane);
 			if (BeforeToggleDockState != null)
 			{

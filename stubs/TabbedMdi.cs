@@ -382,6 +382,7 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 				m_MdiParent.Shown += delegate
 				{
 					m_ParentShown = true;
+					FitChildren();
 					if (ActiveTab != null)
 					{
 						ShowSelected(ActiveTab);
@@ -430,6 +431,7 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 				}
 			};
 			client.Resize += delegate { FitChildren(); };
+			client.ClientSizeChanged += delegate { FitChildren(); };
 			m_Strip = new MdiTabStrip(this);
 			m_MdiParent.Controls.Add(m_Strip);
 		}
@@ -666,6 +668,27 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 		}
 
 		/// <summary>
+		/// What dropping a dragged tab on another tab does, unless a TabMoving handler cancels:
+		/// the tab takes the other tab's place.
+		/// </summary>
+		internal void DropTab(MdiTab tab, MdiTab target)
+		{
+			if (tab == target || target.m_Group == null)
+			{
+				return;
+			}
+			MdiTabMovingEventArgs args = new MdiTabMovingEventArgs(tab, target.m_Group);
+			if (TabMoving != null)
+			{
+				TabMoving(this, args);
+			}
+			if (!args.Cancel)
+			{
+				tab.MoveToGroup(target.m_Group, target.Index);
+			}
+		}
+
+		/// <summary>
 		/// What a right-click on a tab does: InitializeContextMenu, whose Cancel leaves no menu.
 		/// </summary>
 		internal void OpenContextMenu(MdiTab tab)
@@ -751,11 +774,17 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 					button.Click += delegate { clicked.Activate(); };
 					button.MouseUp += delegate(object sender, MouseEventArgs e)
 					{
+						Control under = GetChildAtPoint(PointToClient(Control.MousePosition));
 						if (e.Button == MouseButtons.Right)
 						{
 							m_Manager.OpenContextMenu(clicked);
 						}
+						else if (under != null && under != button && under.Tag is MdiTab)
+						{
+							m_Manager.DropTab(clicked, (MdiTab)under.Tag);
+						}
 					};
+					button.Tag = tab;
 					Controls.Add(button);
 					if (m_Manager.ShowsCloseButton(tab))
 					{

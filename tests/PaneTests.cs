@@ -18,6 +18,8 @@ namespace MSWFrame.Tests
 			{
 				FrameFixture.Click("Add View");
 				Assert.Equal(new string[] { "View:6", "View:1", "View:2", "View:5", "View:7" }, f.Tabs());
+				f.MdiMgr.DropTab(f.Tab("View:7"), f.Tab("View:1"));
+				Assert.Equal(new string[] { "View:6", "View:7", "View:1", "View:2", "View:5" }, f.Tabs());
 
 				Point mouse = Control.MousePosition;
 				FrameFixture.Click("Add Floating View");
