@@ -8,6 +8,23 @@ using Infragistics.Win;
 
 namespace Infragistics.Win.UltraWinDock
 {
+	internal static class TabButtons
+	{
+		/// <summary>
+		/// A flat button sized to its text that takes no focus, as the stand-in's tabs are.
+		/// </summary>
+		internal static Button Create(string text, EventHandler click)
+		{
+			Button tab = new Button();
+			tab.Text = text;
+			tab.AutoSize = true;
+			tab.FlatStyle = FlatStyle.Flat;
+			tab.TabStop = false;
+			tab.Click += click;
+			return tab;
+		}
+	}
+
 	/// <summary>
 	/// One pane on screen: its caption (text, image, menu, pin and close buttons) over its control.
 	/// </summary>
@@ -184,16 +201,11 @@ namespace Infragistics.Win.UltraWinDock
 				foreach (DockableControlPane pane in shown)
 				{
 					DockableControlPane tabPane = pane;
-					Button tab = new Button();
-					tab.Text = pane.Text;
-					tab.AutoSize = true;
-					tab.FlatStyle = FlatStyle.Flat;
-					tab.TabStop = false;
+					Button tab = TabButtons.Create(pane.Text, delegate { tabPane.Activate(); });
 					if (m_Area.Panes.IndexOf(pane) == m_Area.SelectedTabIndex)
 					{
 						tab.Font = new Font(tab.Font, FontStyle.Bold);
 					}
-					tab.Click += delegate { tabPane.Activate(); };
 					tab.MouseUp += delegate(object sender, MouseEventArgs e)
 					{
 						if (e.Button == MouseButtons.Right)
@@ -343,12 +355,7 @@ namespace Infragistics.Win.UltraWinDock
 				if (!pane.Pinned && !pane.Closed && !pane.IsMdiChild && area != null && area.DockedLocation == Side)
 				{
 					DockableControlPane tabPane = pane;
-					Button tab = new Button();
-					tab.Text = pane.Text;
-					tab.AutoSize = true;
-					tab.FlatStyle = FlatStyle.Flat;
-					tab.TabStop = false;
-					tab.Click += delegate { m_Owner.ToggleSlideOut(tabPane); };
+					Button tab = TabButtons.Create(pane.Text, delegate { m_Owner.ToggleSlideOut(tabPane); });
 					Controls.Add(tab);
 					width = Math.Max(width, tab.PreferredSize.Width + 6);
 				}

@@ -12,9 +12,8 @@ using Infragistics.Win;
 
 namespace Infragistics.Win.UltraWinDock
 {
-	public class ControlPanesCollection : IEnumerable<DockableControlPane>
+	public class ControlPanesCollection : Infragistics.Shared.ItemsCollection<DockableControlPane>
 	{
-		private List<DockableControlPane> m_Panes = new List<DockableControlPane>();
 		private UltraDockManager m_Manager;
 
 		internal ControlPanesCollection(UltraDockManager manager)
@@ -22,29 +21,14 @@ namespace Infragistics.Win.UltraWinDock
 			m_Manager = manager;
 		}
 
-		public int Count
-		{
-			get { return m_Panes.Count; }
-		}
-
-		public DockableControlPane this[int index]
-		{
-			get { return m_Panes[index]; }
-		}
-
 		public DockableControlPane this[string key]
 		{
-			get { return m_Panes[IndexOf(key)]; }
+			get { return m_Items[IndexOf(key)]; }
 		}
 
 		public int IndexOf(string key)
 		{
-			return m_Panes.FindIndex(delegate(DockableControlPane pane) { return pane.Key == key; });
-		}
-
-		public bool Contains(DockableControlPane pane)
-		{
-			return m_Panes.Contains(pane);
+			return m_Items.FindIndex(delegate(DockableControlPane pane) { return pane.Key == key; });
 		}
 
 		/// <summary>
@@ -53,40 +37,23 @@ namespace Infragistics.Win.UltraWinDock
 		/// </summary>
 		public void Remove(DockableControlPane pane)
 		{
-			if (!m_Panes.Remove(pane))
+			if (m_Items.Remove(pane))
 			{
-				return;
+				m_Manager.OnPaneRemoved(pane);
 			}
-			m_Manager.OnPaneRemoved(pane);
 		}
 
 		internal void AddInternal(DockableControlPane pane)
 		{
-			if (!m_Panes.Contains(pane))
+			if (!m_Items.Contains(pane))
 			{
-				m_Panes.Add(pane);
+				m_Items.Add(pane);
 			}
-		}
-
-		internal List<DockableControlPane> ToList()
-		{
-			return new List<DockableControlPane>(m_Panes);
-		}
-
-		public IEnumerator<DockableControlPane> GetEnumerator()
-		{
-			return ToList().GetEnumerator();
-		}
-
-		IEnumerator IEnumerable.GetEnumerator()
-		{
-			return GetEnumerator();
 		}
 	}
 
-	public class DockAreasCollection : IEnumerable<DockAreaPane>
+	public class DockAreasCollection : Infragistics.Shared.ItemsCollection<DockAreaPane>
 	{
-		private List<DockAreaPane> m_Areas = new List<DockAreaPane>();
 		private UltraDockManager m_Manager;
 
 		internal DockAreasCollection(UltraDockManager manager)
@@ -94,32 +61,12 @@ namespace Infragistics.Win.UltraWinDock
 			m_Manager = manager;
 		}
 
-		public int Count
-		{
-			get { return m_Areas.Count; }
-		}
-
-		public DockAreaPane this[int index]
-		{
-			get { return m_Areas[index]; }
-		}
-
-		public int IndexOf(DockAreaPane area)
-		{
-			return m_Areas.IndexOf(area);
-		}
-
-		public bool Contains(DockAreaPane area)
-		{
-			return m_Areas.Contains(area);
-		}
-
 		/// <summary>
 		/// Index 0 is the outermost area of its side.
 		/// </summary>
 		public void Insert(DockAreaPane area, int index)
 		{
-			m_Areas.Insert(Math.Min(index, m_Areas.Count), area);
+			m_Items.Insert(Math.Min(index, m_Items.Count), area);
 			area.m_Manager = m_Manager;
 			area.Settings.m_Manager = m_Manager;
 			m_Manager.PerformPaneLayout();
@@ -127,29 +74,19 @@ namespace Infragistics.Win.UltraWinDock
 
 		public void Add(DockAreaPane area)
 		{
-			Insert(area, m_Areas.Count);
+			Insert(area, m_Items.Count);
 		}
 
 		public void Remove(DockAreaPane area)
 		{
-			m_Areas.Remove(area);
+			m_Items.Remove(area);
 			m_Manager.ForgetArea(area);
 			m_Manager.PerformPaneLayout();
 		}
 
 		internal void Clear()
 		{
-			m_Areas.Clear();
-		}
-
-		public IEnumerator<DockAreaPane> GetEnumerator()
-		{
-			return new List<DockAreaPane>(m_Areas).GetEnumerator();
-		}
-
-		IEnumerator IEnumerable.GetEnumerator()
-		{
-			return GetEnumerator();
+			m_Items.Clear();
 		}
 	}
 

@@ -447,29 +447,13 @@ namespace Infragistics.Win.UltraWinDock
 		}
 	}
 
-	public class DockablePanesCollection : IEnumerable<DockablePaneBase>
+	public class DockablePanesCollection : Infragistics.Shared.ItemsCollection<DockablePaneBase>
 	{
-		private List<DockablePaneBase> m_Panes = new List<DockablePaneBase>();
 		private DockableGroupPane m_Owner;
 
 		internal DockablePanesCollection(DockableGroupPane owner)
 		{
 			m_Owner = owner;
-		}
-
-		public int Count
-		{
-			get { return m_Panes.Count; }
-		}
-
-		public DockablePaneBase this[int index]
-		{
-			get { return m_Panes[index]; }
-		}
-
-		public int IndexOf(DockablePaneBase pane)
-		{
-			return m_Panes.IndexOf(pane);
 		}
 
 		/// <summary>
@@ -481,37 +465,27 @@ namespace Infragistics.Win.UltraWinDock
 			{
 				pane.m_Parent.Panes.RemoveInternal(pane);
 			}
-			InsertInternal(m_Panes.Count, pane);
+			InsertInternal(m_Items.Count, pane);
 			if (m_Owner.m_Manager != null)
 			{
 				m_Owner.m_Manager.OnPaneAdded(pane as DockableControlPane);
 			}
-			return m_Panes.IndexOf(pane);
+			return m_Items.IndexOf(pane);
 		}
 
 		internal void InsertInternal(int index, DockablePaneBase pane)
 		{
-			m_Panes.Insert(Math.Max(0, Math.Min(index, m_Panes.Count)), pane);
+			m_Items.Insert(Math.Max(0, Math.Min(index, m_Items.Count)), pane);
 			pane.m_Parent = m_Owner;
 		}
 
 		internal void RemoveInternal(DockablePaneBase pane)
 		{
-			m_Panes.Remove(pane);
+			m_Items.Remove(pane);
 			if (pane.m_Parent == m_Owner)
 			{
 				pane.m_Parent = null;
 			}
-		}
-
-		public IEnumerator<DockablePaneBase> GetEnumerator()
-		{
-			return m_Panes.GetEnumerator();
-		}
-
-		IEnumerator IEnumerable.GetEnumerator()
-		{
-			return GetEnumerator();
 		}
 	}
 

@@ -190,43 +190,11 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 		}
 	}
 
-	public class MdiTabsCollection : IEnumerable<MdiTab>
+	public class MdiTabsCollection : Infragistics.Shared.ItemsCollection<MdiTab>
 	{
-		private List<MdiTab> m_Tabs;
-
 		internal MdiTabsCollection(List<MdiTab> tabs)
+			: base(tabs)
 		{
-			m_Tabs = tabs;
-		}
-
-		public int Count
-		{
-			get { return m_Tabs.Count; }
-		}
-
-		public MdiTab this[int index]
-		{
-			get { return m_Tabs[index]; }
-		}
-
-		public int IndexOf(MdiTab tab)
-		{
-			return m_Tabs.IndexOf(tab);
-		}
-
-		public bool Contains(MdiTab tab)
-		{
-			return tab != null && m_Tabs.Contains(tab);
-		}
-
-		public IEnumerator<MdiTab> GetEnumerator()
-		{
-			return new List<MdiTab>(m_Tabs).GetEnumerator();
-		}
-
-		IEnumerator IEnumerable.GetEnumerator()
-		{
-			return GetEnumerator();
 		}
 	}
 
@@ -255,33 +223,11 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 		}
 	}
 
-	public class MdiTabGroupsCollection : IEnumerable<MdiTabGroup>
+	public class MdiTabGroupsCollection : Infragistics.Shared.ItemsCollection<MdiTabGroup>
 	{
-		private List<MdiTabGroup> m_Groups;
-
 		internal MdiTabGroupsCollection(List<MdiTabGroup> groups)
+			: base(groups)
 		{
-			m_Groups = groups;
-		}
-
-		public int Count
-		{
-			get { return m_Groups.Count; }
-		}
-
-		public MdiTabGroup this[int index]
-		{
-			get { return m_Groups[index]; }
-		}
-
-		public IEnumerator<MdiTabGroup> GetEnumerator()
-		{
-			return new List<MdiTabGroup>(m_Groups).GetEnumerator();
-		}
-
-		IEnumerator IEnumerable.GetEnumerator()
-		{
-			return GetEnumerator();
 		}
 	}
 
@@ -758,12 +704,8 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 				foreach (MdiTab tab in group.Tabs)
 				{
 					MdiTab clicked = tab;
-					Button button = new Button();
-					button.Text = tab.Form.Text;
+					Button button = TabButtons.Create(tab.Form.Text, delegate { clicked.Activate(); });
 					button.Name = tab.Form.Text;
-					button.AutoSize = true;
-					button.FlatStyle = FlatStyle.Flat;
-					button.TabStop = false;
 					button.Image = m_Manager.TabImage(tab);
 					button.TextImageRelation = TextImageRelation.ImageBeforeText;
 					if (tab == group.SelectedTab)
@@ -771,7 +713,6 @@ namespace Infragistics.Win.UltraWinTabbedMdi
 						button.Font = new Font(button.Font, FontStyle.Bold);
 						button.BackColor = SystemColors.Window;
 					}
-					button.Click += delegate { clicked.Activate(); };
 					button.MouseUp += delegate(object sender, MouseEventArgs e)
 					{
 						Control under = GetChildAtPoint(PointToClient(Control.MousePosition));

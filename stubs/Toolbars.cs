@@ -202,9 +202,8 @@ namespace Infragistics.Win.UltraWinToolbars
 	/// Tools by key. Removing a tool from the manager's own collection removes it from every
 	/// toolbar and popup as well.
 	/// </summary>
-	public class ToolsCollection : IEnumerable<ToolBase>
+	public class ToolsCollection : Infragistics.Shared.ItemsCollection<ToolBase>
 	{
-		private List<ToolBase> m_Tools = new List<ToolBase>();
 		private UltraToolbarsManager m_Manager;
 
 		internal ToolsCollection(UltraToolbarsManager manager)
@@ -212,29 +211,19 @@ namespace Infragistics.Win.UltraWinToolbars
 			m_Manager = manager;
 		}
 
-		public int Count
-		{
-			get { return m_Tools.Count; }
-		}
-
-		public ToolBase this[int index]
-		{
-			get { return m_Tools[index]; }
-		}
-
 		public ToolBase this[string key]
 		{
-			get { return m_Tools[IndexOf(key)]; }
+			get { return m_Items[IndexOf(key)]; }
 		}
 
 		public int IndexOf(string key)
 		{
-			return m_Tools.FindIndex(delegate(ToolBase tool) { return tool.Key == key; });
+			return m_Items.FindIndex(delegate(ToolBase tool) { return tool.Key == key; });
 		}
 
 		public void Add(ToolBase tool)
 		{
-			m_Tools.Add(tool);
+			m_Items.Add(tool);
 			if (m_Manager != null)
 			{
 				tool.Manager = m_Manager;
@@ -244,7 +233,7 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		public void Remove(ToolBase tool)
 		{
-			m_Tools.Remove(tool);
+			m_Items.Remove(tool);
 			if (m_Manager != null)
 			{
 				m_Manager.RemoveEverywhere(tool);
@@ -254,8 +243,8 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		internal void RemoveInstances(ToolBase tool)
 		{
-			m_Tools.Remove(tool);
-			foreach (ToolBase child in m_Tools)
+			m_Items.Remove(tool);
+			foreach (ToolBase child in m_Items)
 			{
 				if (child is PopupMenuTool)
 				{
@@ -266,21 +255,11 @@ namespace Infragistics.Win.UltraWinToolbars
 
 		public void Clear()
 		{
-			m_Tools.Clear();
+			m_Items.Clear();
 			if (m_Manager != null)
 			{
 				m_Manager.Refresh();
 			}
-		}
-
-		public IEnumerator<ToolBase> GetEnumerator()
-		{
-			return m_Tools.GetEnumerator();
-		}
-
-		IEnumerator IEnumerable.GetEnumerator()
-		{
-			return GetEnumerator();
 		}
 	}
 

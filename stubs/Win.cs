@@ -17,6 +17,55 @@ namespace Infragistics.Shared
 	public abstract class SubObjectBase
 	{
 	}
+
+	/// <summary>
+	/// Base of the stand-in's collections: items read by index, and enumerated over a copy so
+	/// that the list may change while it is walked.
+	/// </summary>
+	public abstract class ItemsCollection<T> : IEnumerable<T>
+	{
+		internal List<T> m_Items;
+
+		protected ItemsCollection()
+			: this(new List<T>())
+		{
+		}
+
+		internal ItemsCollection(List<T> items)
+		{
+			m_Items = items;
+		}
+
+		public int Count
+		{
+			get { return m_Items.Count; }
+		}
+
+		public T this[int index]
+		{
+			get { return m_Items[index]; }
+		}
+
+		public int IndexOf(T item)
+		{
+			return m_Items.IndexOf(item);
+		}
+
+		public bool Contains(T item)
+		{
+			return item != null && m_Items.Contains(item);
+		}
+
+		public IEnumerator<T> GetEnumerator()
+		{
+			return new List<T>(m_Items).GetEnumerator();
+		}
+
+		IEnumerator IEnumerable.GetEnumerator()
+		{
+			return GetEnumerator();
+		}
+	}
 }
 
 namespace Infragistics.Win
@@ -239,9 +288,8 @@ namespace Infragistics.Win.UltraWinStatusBar
 		public PanelStyle Style;
 	}
 
-	public class StatusPanelsCollection : IEnumerable<UltraStatusPanel>
+	public class StatusPanelsCollection : Infragistics.Shared.ItemsCollection<UltraStatusPanel>
 	{
-		private List<UltraStatusPanel> m_Panels = new List<UltraStatusPanel>();
 		private UltraStatusBar m_Owner;
 
 		internal StatusPanelsCollection(UltraStatusBar owner)
@@ -249,21 +297,11 @@ namespace Infragistics.Win.UltraWinStatusBar
 			m_Owner = owner;
 		}
 
-		public int Count
-		{
-			get { return m_Panels.Count; }
-		}
-
-		public UltraStatusPanel this[int index]
-		{
-			get { return m_Panels[index]; }
-		}
-
 		public int Add(UltraStatusPanel panel)
 		{
-			m_Panels.Add(panel);
+			m_Items.Add(panel);
 			m_Owner.Items.Add(panel.m_Label);
-			return m_Panels.Count - 1;
+			return m_Items.Count - 1;
 		}
 
 		public void AddRange(UltraStatusPanel[] panels)
@@ -272,16 +310,6 @@ namespace Infragistics.Win.UltraWinStatusBar
 			{
 				Add(panel);
 			}
-		}
-
-		public IEnumerator<UltraStatusPanel> GetEnumerator()
-		{
-			return m_Panels.GetEnumerator();
-		}
-
-		IEnumerator IEnumerable.GetEnumerator()
-		{
-			return GetEnumerator();
 		}
 	}
 
