@@ -121,6 +121,7 @@ namespace Infragistics.Win.UltraWinDock
 		private FlowLayoutPanel m_Tabs = new FlowLayoutPanel();
 		private List<PaneControl> m_Shown = new List<PaneControl>();
 		private bool m_TabsShown;
+		private AreaSplitter m_Splitter;
 
 		internal AreaControl(UltraDockManager manager, DockAreaPane area)
 		{
@@ -140,6 +141,30 @@ namespace Infragistics.Win.UltraWinDock
 		int IDockingArea.PriorityLevel
 		{
 			get { return 100; }
+		}
+
+		/// <summary>
+		/// Puts the splitter on the area's inner edge in the host, or takes it away (null).
+		/// </summary>
+		internal void ShowSplitter(Control host)
+		{
+			if (host == null)
+			{
+				if (m_Splitter != null && m_Splitter.Parent != null)
+				{
+					m_Splitter.Parent.Controls.Remove(m_Splitter);
+				}
+				return;
+			}
+			if (m_Splitter == null)
+			{
+				m_Splitter = new AreaSplitter(this);
+			}
+			m_Splitter.Dock = Dock;
+			if (m_Splitter.Parent != host)
+			{
+				host.Controls.Add(m_Splitter);
+			}
 		}
 
 		internal void DockTo(DockAreaPane area)
@@ -249,6 +274,30 @@ namespace Infragistics.Win.UltraWinDock
 				}
 				m_Shown[i].Bounds = part;
 			}
+		}
+	}
+
+	/// <summary>
+	/// The bar on the inner edge of a docked area that resizes it.
+	/// </summary>
+	internal class AreaSplitter : Splitter, IDockingArea
+	{
+		private AreaControl m_AreaControl;
+
+		internal AreaSplitter(AreaControl areaControl)
+		{
+			m_AreaControl = areaControl;
+			SplitterMoved += delegate { m_AreaControl.Area.m_Size = m_AreaControl.Size; };
+		}
+
+		internal AreaControl AreaControl
+		{
+			get { return m_AreaControl; }
+		}
+
+		int IDockingArea.PriorityLevel
+		{
+			get { return 100; }
 		}
 	}
 

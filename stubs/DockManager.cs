@@ -366,6 +366,10 @@ namespace Infragistics.Win.UltraWinDock
 
 		internal void ForgetArea(DockAreaPane area)
 		{
+			if (area.m_AreaControl != null)
+			{
+				((AreaControl)area.m_AreaControl).ShowSplitter(null);
+			}
 			if (area.m_AreaControl != null && area.m_AreaControl.Parent != null)
 			{
 				area.m_AreaControl.Parent.Controls.Remove(area.m_AreaControl);
@@ -486,6 +490,14 @@ namespace Infragistics.Win.UltraWinDock
 				DockAreaPane fill = docked[docked.Count - 1];
 				fill.m_IsFillPane = true;
 				fill.m_AreaControl.Dock = DockStyle.Fill;
+			}
+			foreach (DockAreaPane area in m_DockAreas)
+			{
+				bool resizable = docked.Contains(area) && !area.m_IsFillPane && area.ShownPanes.TrueForAll(delegate(DockableControlPane pane)
+				{
+					return Defaultable.Resolve(true, pane.Settings.AllowResize, m_DefaultPaneSettings.AllowResize);
+				});
+				((AreaControl)area.m_AreaControl).ShowSplitter(resizable ? m_Host : null);
 			}
 			foreach (DockableControlPane pane in m_ControlPanes)
 			{
@@ -608,7 +620,8 @@ namespace Infragistics.Win.UltraWinDock
 				{
 					return byPriority;
 				}
-				return AreaOrder(b).CompareTo(AreaOrder(a));
+				int byArea = AreaOrder(b).CompareTo(AreaOrder(a));
+				return byArea != 0 ? byArea : (b is AreaSplitter).CompareTo(a is AreaSplitter);
 			});
 			int index = 0;
 			if (m_AutoHide != null && m_AutoHide.Parent == m_Host)
@@ -628,7 +641,7 @@ namespace Infragistics.Win.UltraWinDock
 
 		private int AreaOrder(Control control)
 		{
-			AreaControl areaControl = control as AreaControl;
+			AreaControl areaControl = control is AreaSplitter ? ((AreaSplitter)control).AreaControl : control as AreaControl;
 			return areaControl != null ? m_DockAreas.IndexOf(areaControl.Area) : -1;
 		}
 

@@ -205,6 +205,9 @@ namespace MSWFrame.Tests
 				DockAreaPane fixedArea = f.Pane("View:9").DockAreaPane;
 				Assert.Equal(50, fixedArea.Size.Height);
 				Assert.Equal(DefaultableBoolean.False, f.Pane("View:9").Settings.AllowResize);
+				DockAreaPane resizable = f.Pane("View:8").DockAreaPane;
+				Assert.NotNull(FrameFixture.Find<AreaSplitter>(container, delegate(AreaSplitter s) { return s.AreaControl.Area == resizable; }));
+				Assert.Null(FrameFixture.Find<AreaSplitter>(container, delegate(AreaSplitter s) { return s.AreaControl.Area == fixedArea; }));
 
 				f.Pane("View:7").Activate();
 				FrameFixture.Click("Add right");
