@@ -17,10 +17,8 @@ namespace NationalInstruments.SignalExpress.UI
 		/// </summary>
 		public const string SeparatorKey = "-1";
 
-		protected MSWFrame m_Frame;
 		protected UltraToolbarsManager m_Manager;
 		private UltraToolbar m_Toolbar;
-		private List<ToolInfo> m_Infos = new List<ToolInfo>();
 		private Dictionary<ToolBase, ToolInfo> m_ToolInfos = new Dictionary<ToolBase, ToolInfo>();
 		private List<ToolInfo> m_Buttons = new List<ToolInfo>();
 		private List<string> m_GroupStarts = new List<string>();
@@ -32,13 +30,12 @@ namespace NationalInstruments.SignalExpress.UI
 		public event EventHandler UpdateToolInfo;
 
 		public mswToolStrip(MSWFrame frame, UltraToolbar toolbar)
-			: this(frame, toolbar, toolbar.m_Manager)
+			: this(toolbar, toolbar.m_Manager)
 		{
 		}
 
-		protected mswToolStrip(MSWFrame frame, UltraToolbar toolbar, UltraToolbarsManager manager)
+		protected mswToolStrip(UltraToolbar toolbar, UltraToolbarsManager manager)
 		{
-			m_Frame = frame;
 			m_Toolbar = toolbar;
 			m_Manager = manager;
 			m_Manager.BeforeToolDropdown += new ToolEventHandler(Manager_BeforeToolDropdown);
@@ -112,7 +109,6 @@ namespace NationalInstruments.SignalExpress.UI
 					m_Manager.Tools.Remove(tool);
 				}
 			}
-			m_Infos.Clear();
 			m_ToolInfos.Clear();
 			m_Buttons.Clear();
 			m_GroupStarts.Clear();
@@ -126,7 +122,6 @@ namespace NationalInstruments.SignalExpress.UI
 				m_Buttons.Add(info);
 				return;
 			}
-			m_Infos.Add(info);
 			string key = info.Command.ToString();
 			ToolsCollection parentTools = FindParentTools(info.Parent);
 			ComboBoxTool combo = FindTool(info.Parent) as ComboBoxTool;
@@ -295,7 +290,7 @@ namespace NationalInstruments.SignalExpress.UI
 		private PopupMenuTool m_Popup;
 
 		public mswPopupStrip(MSWFrame frame, UltraToolbarsManager manager, PopupMenuTool popup)
-			: base(frame, null, manager)
+			: base(null, manager)
 		{
 			m_Popup = popup;
 		}
