@@ -21,6 +21,7 @@ namespace NationalInstruments.SignalExpress.UI
 			foreach (Button b in m_Buttons)
 			{
 				this.Controls.Remove(b);
+				b.Dispose();
 			}
 
 			m_Buttons.Clear();

@@ -510,8 +510,8 @@ namespace NationalInstruments.SignalExpress.UI
             m_CloseMenuItem.Enabled = this.CanClosePanes && m_DockMgr.DefaultPaneSettings.AllowClose != DefaultableBoolean.False && wrapper.View.CanClose;
 
             // The menu is anchored to the child control under the mouse, with the mouse point
-            // converted to that control's coordinates. A null c here would throw.
-            Control c = this.GetChildAtPoint(this.PointToClient(Control.MousePosition), GetChildAtPointSkip.Invisible);
+            // converted to that control's coordinates; outside the client area, to the frame.
+            Control c = this.GetChildAtPoint(this.PointToClient(Control.MousePosition), GetChildAtPointSkip.Invisible) ?? this;
             m_PanePopupMenu.Show(c, c.PointToClient(Control.MousePosition));
         }
 
@@ -756,15 +756,17 @@ namespace NationalInstruments.SignalExpress.UI
                 try
                 {
                     // sendingMsg is pushed so handlers that call back into the frame see a
-                    // non-default state and skip polling work. If a handler throws, PopState is
-                    // skipped and the state stays pushed.
+                    // non-default state and skip polling work. It is popped even if a handler throws.
                     this.PushState(MSWFrameState.sendingMsg);
                     d.DynamicInvoke(new object[] { sender, args });
-                    this.PopState();
                 }
                 catch (Exception e)
                 {
                     MessageSink.Sink.DebugFail(this, e);
+                }
+                finally
+                {
+                    this.PopState();
                 }
             }
 
@@ -2612,6 +2614,9 @@ namespace NationalInstruments.SignalExpress.UI
             {
                 captureBitmap.Save(dialog.FileName, ImageFormat.Png);
             }
+
+            dialog.Dispose();
+            captureBitmap.Dispose();
         }
 
         private void SaveActiveTabImage()
@@ -2627,7 +2632,7 @@ namespace NationalInstruments.SignalExpress.UI
             Bitmap captureBitmap = new Bitmap(actualSize.Width, actualSize.Height, PixelFormat.Format32bppArgb);
             using (Graphics captureGraphics = Graphics.FromImage(captureBitmap))
             {
-                captureGraphics.CopyFromScreen(theControl.PointToScreen(theControl.Location), new Point(), actualSize, CopyPixelOperation.SourceCopy);
+                captureGraphics.CopyFromScreen(theControl.PointToScreen(new Point()), new Point(), actualSize, CopyPixelOperation.SourceCopy);
             }
 
             SaveFileDialog dialog = new SaveFileDialog();
@@ -2636,6 +2641,9 @@ namespace NationalInstruments.SignalExpress.UI
             {
                 captureBitmap.Save(dialog.FileName, ImageFormat.Png);
             }
+
+            dialog.Dispose();
+            captureBitmap.Dispose();
         }
 
         /// <summary>
@@ -2968,8 +2976,8 @@ namespace NationalInstruments.SignalExpress.UI
 
             if (oldWrapper != null)
             {
-                // The event names the tab being selected, not the previously selected one.
-                CancelableEventArgsWithView args = new CancelableEventArgsWithView(wrapper);
+                // The event names the previously selected tab's view.
+                CancelableEventArgsWithView args = new CancelableEventArgsWithView(oldWrapper.View);
                 this.SendEvent(ViewDeactivating, this, args);
 
                 if (args.Cancel)

@@ -82,9 +82,11 @@ namespace MSWFrame.Tests
 
 				f.PaneMenu("View:0")[0].PerformClick();
 				Assert.Equal(DockedState.Floating, f.Pane("View:0").DockedState);
+				Cursor.Position = new Point(f.Frame.Right + 5, f.Frame.Top + 5);
 				menu = f.PaneMenu("View:0");
 				Assert.False(menu[0].Enabled);
 				Assert.False(menu[1].Enabled);
+				Assert.Empty(f.Failures);
 
 				events.Clear();
 				menu[3].PerformClick();
@@ -169,7 +171,7 @@ namespace MSWFrame.Tests
 				Assert.Equal("View:2", f.Frame.ActiveMdiChild.Text);
 				Assert.True(f.View("View:2").Displayed);
 				Assert.False(f.View("View:1").Displayed);
-				Assert.Equal("deactivating View:2", events[0]);
+				Assert.Equal("deactivating View:1", events[0]);
 				Assert.Contains("activated View:2", events);
 				Assert.Contains("deactivated View:1", events);
 				Assert.True(visibleChanges > 0);
@@ -180,6 +182,18 @@ namespace MSWFrame.Tests
 				FrameFixture.Wait(400);
 				Assert.Equal("View:2", f.MdiMgr.ActiveTab.Form.Text);
 				Assert.False(f.View("View:5").Displayed);
+
+				// A listener that throws is reported, and the frame goes on sending its events.
+				f.Frame.ViewDeactivating += delegate { throw new InvalidOperationException("listener"); };
+				cancel = false;
+				f.SelectTab("View:5");
+				events.Clear();
+				f.SelectTab("View:1");
+				FrameFixture.Wait(400);
+				Assert.Contains(f.Failures, delegate(Exception e) { return e.InnerException is InvalidOperationException; });
+				Assert.Contains("deactivating View:5", events);
+				Assert.Contains("activated View:1", events);
+				f.Failures.Clear();
 			}
 		}
 
