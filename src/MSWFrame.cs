@@ -926,23 +926,23 @@ namespace NationalInstruments.SignalExpress.UI
 
                 // Subviews of a hidden view are forced hidden; a Removed subview is reset to
                 // Unknown so it can be added again later.
-                foreach (ViewInfo v2 in view.SubViews)
+                foreach (ViewInfo subView in view.SubViews)
                 {
                     if (view.Displayed)
                     {
-                        mswViewWrapper wrapper = v2.WrappingView;
+                        mswViewWrapper wrapper = subView.WrappingView;
                         if (wrapper != null && wrapper.Pane != null)
                         {
-                            v2.Displayed = PaneHelpers.CalculateVisible(wrapper.Pane);
-                            v2.ViewState = wrapper.Pane.Closed ? ViewInfo.State.Closed : ViewInfo.State.Docked;
+                            subView.Displayed = PaneHelpers.CalculateVisible(wrapper.Pane);
+                            subView.ViewState = wrapper.Pane.Closed ? ViewInfo.State.Closed : ViewInfo.State.Docked;
                         }
                     }
                     else
                     {
-                        v2.Displayed = false;
-                        if (v2.ViewState == ViewInfo.State.Removed)
+                        subView.Displayed = false;
+                        if (subView.ViewState == ViewInfo.State.Removed)
                         {
-                            v2.ViewState = ViewInfo.State.Unknown;
+                            subView.ViewState = ViewInfo.State.Unknown;
                         }
                     }
                 }
@@ -1901,7 +1901,7 @@ namespace NationalInstruments.SignalExpress.UI
             // index 3, three panels are added so Panels[3] exists.
             if (index >= count)
             {
-                for (int jj = index - count + 1, jjj = 0; jjj < jj; ++jjj)
+                for (int missing = index - count + 1, added = 0; added < missing; ++added)
                 {
                     UltraStatusPanel panel = new UltraStatusPanel();
                     panel.SizingMode = PanelSizingMode.Spring;
@@ -3198,8 +3198,8 @@ namespace NationalInstruments.SignalExpress.UI
         /// <returns>True if the view was found.</returns>
         private bool FindView(ViewInfo view)
         {
-            ViewInfo v2;
-            return this.FindView(view.ViewID, out v2);
+            ViewInfo foundView;
+            return this.FindView(view.ViewID, out foundView);
         }
 
         private bool DoSelect(ViewInfo view)

@@ -122,9 +122,9 @@ namespace NationalInstruments.SignalExpress.UI
 		/// + 0x74 = 0x30074. Tokens may contain spaces, since only '+' splits them. German and
 		/// French captions are matched by their key names.
 		/// </summary>
-		void ParseShortcut(string p)
+		void ParseShortcut(string shortcut)
 		{
-			string[] parts = p.Split(new char[] { '+' });
+			string[] parts = shortcut.Split(new char[] { '+' });
 			int ret = 0;
 			foreach (string s in parts)
 			{
@@ -214,7 +214,7 @@ namespace NationalInstruments.SignalExpress.UI
 						{
 							// On an unknown token parsing stops, and Shortcut keeps the value it
 							// had after the last mapped token.
-							MessageSink.Sink.DebugFail(this, "Could not map shortcut: " + p);
+							MessageSink.Sink.DebugFail(this, "Could not map shortcut: " + shortcut);
 							return;
 						}
 						break;
